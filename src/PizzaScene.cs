@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class PizzaScene : MonoBehaviour
+{
+    public GameObject pizza1, pizza2;
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    /// <summary>
+    /// Hides the first pizza despite the name.
+    /// </summary>
+    public void Pizza1Activation()
+    {
+        pizza1.SetActive(false);
+
+    }
+    public void Pizza2Activation()
+    {
+        pizza2.SetActive(true);
+    }
+}
