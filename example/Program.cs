@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using GravityBox.AngryDroids;
 using Invector;
 using Invector.vCharacterController;
@@ -62,12 +63,12 @@ public static class Program
     public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => g.name == name) ?? throw new ArgumentException("no object " + name);
 
     /// <summary>
-    /// Calls the first public method of that name on the object's components, as an animation event
-    /// or an inspector-wired button does.
+    /// Calls the first method of that name on the object's components, as an animation event or an
+    /// inspector-wired button does (Unity's events reach non-public methods too).
     /// </summary>
     static void Send(GameObject target, string method, string arg)
     {
-        var m = target.components.Select(c => (c, m: c.GetType().GetMethod(method))).First(p => p.m != null);
+        var m = target.components.Select(c => (c, m: c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))).First(p => p.m != null);
         var p = m.m.GetParameters();
         m.m.Invoke(m.c, p.Length == 0 ? null : new[] { Convert.ChangeType(arg, p[0].ParameterType, CultureInfo.InvariantCulture) });
     }
