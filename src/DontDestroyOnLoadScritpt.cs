@@ -1,7 +1,4 @@
 using UnityEngine;
-/// <summary>
-/// Start is empty, so this component does nothing when added.
-/// </summary>
 public class DontDestroyOnLoadScritpt : MonoBehaviour
 {
 
@@ -9,6 +6,7 @@ public class DontDestroyOnLoadScritpt : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        DontDestroyOnLoad(gameObject);
     }
 
 }

@@ -56,9 +56,7 @@ public class LaserEffect : MonoBehaviour
         }
         else
         {
-            // Direction scaled by length, not added to the position, so this point sits near world
-            // origin unless the line renderer uses local space.
-            lr.SetPosition(1, transform.forward * speedOfPropogation);
+            lr.SetPosition(1, transform.position + transform.forward * speedOfPropogation);
         }
 
     }

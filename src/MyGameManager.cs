@@ -251,7 +251,7 @@ public class MyGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Argument order must match the panels below; the last flag is taken but never used.
+    /// Argument order must match the panels below.
     /// </summary>
     public void PanelActivation(bool SetLevelUpPanel, bool SetLevelFailPanel, bool SetLevelPausePanel, bool SetWinRatePanel, bool SetPurchasePanel, bool SetAdRemovePanel, bool SetRevivePanel, bool SetSettingPanel, bool SetPauseButton, bool SetStoreButton, bool SetSettingButton,bool SetInstructionPanel,bool SetLessStarPanel)
     {
@@ -267,6 +267,7 @@ public class MyGameManager : MonoBehaviour
         PanelButtons[17].gameObject.SetActive(SetStoreButton);
         PanelButtons[18].gameObject.SetActive(SetSettingButton);
         InstructionPanel.SetActive(SetInstructionPanel);
+        LessSartPanel.SetActive(SetLessStarPanel);
     }
 
     internal void LevelUp()
@@ -283,8 +284,7 @@ public class MyGameManager : MonoBehaviour
     {
        
         LevelStatusCalculate();
-        // Bands: 80 and up gives three stars, 60 to 80 gives two, under 40 gives one; 40 to 60
-        // sets no star.
+        // Bands: 80 and up gives three stars, 60 to 80 gives two, under 60 gives one.
         if (LevelStatusCalculate() >= 80)
         {
 
@@ -297,7 +297,7 @@ public class MyGameManager : MonoBehaviour
             SetStars(2);
 
         }
-        if (LevelStatusCalculate() < 40)
+        if (LevelStatusCalculate() < 60)
         {
             status = LevelStatus.Good;
             SetStars(1);
@@ -309,9 +309,12 @@ public class MyGameManager : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Share of the level's time left, in percent.
+    /// </summary>
     private float LevelStatusCalculate()
     {
-        return 0f;
+        return time / playerData[LevelId].TotalTime * 100;
     }
 
     public void SetStars(int stars)
@@ -511,10 +514,12 @@ public class MyGameManager : MonoBehaviour
     }
     private void WinRateLater()
     {
+        RemoveAdsLater();
     }
 
     private void WinRateNow()
     {
+        RateUs();
     }
 
     private void Resume()
@@ -581,13 +586,14 @@ public class MyGameManager : MonoBehaviour
         IAPManager.PurchaseProduct("no_ads");
     }
 
-    /// <summary>
-    /// Subscribed with no matching unsubscribe, so the destroyed manager stays on the events after
-    /// a scene change.
-    /// </summary>
     private void OnEnable() {
         IAPManager.purchaseSucceededEvent += PurchaseSuccess;
         IAPManager.purchaseFailedEvent += PurchaseFailed;
+    }
+
+    private void OnDisable() {
+        IAPManager.purchaseSucceededEvent -= PurchaseSuccess;
+        IAPManager.purchaseFailedEvent -= PurchaseFailed;
     }
 
     public void PurchaseFailed(string error)
@@ -599,6 +605,7 @@ public class MyGameManager : MonoBehaviour
         Debug.Log("puchase success");
         if (id.Contains("no_ads"))
         {
+            adRemoveBtn.SetActive(false);
         }
     }
 
@@ -618,7 +625,8 @@ public class MyGameManager : MonoBehaviour
     }
     public void RemoveAds()
     {
-        
+        PanelActivation(false, false, false, false, false, true, false, false, false, false, false, false, false);
+        Time.timeScale = 0;
     }
 
     internal void ReviveSession()

@@ -13,12 +13,9 @@ public class PizzaScene : MonoBehaviour
     {
     }
 
-    /// <summary>
-    /// Hides the first pizza despite the name.
-    /// </summary>
     public void Pizza1Activation()
     {
-        pizza1.SetActive(false);
+        pizza1.SetActive(true);
 
     }
     public void Pizza2Activation()
