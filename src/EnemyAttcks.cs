@@ -14,7 +14,7 @@ public class EnemyAttcks : MonoBehaviour
     }
     public void AlienAttack()
     {
-        // Plays the state named by an empty string on the Animator of this object.
-        GetComponent<Animator>().Play("");
+        // Plays the attack state on the Animator of this object.
+        GetComponent<Animator>().Play("Attack");
     }
 }

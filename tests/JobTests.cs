@@ -214,7 +214,7 @@ public class JobTests : Play
         Run("wait 0.2", "send Alien(Clone) AlienAttack");
         Assert.False(Active("EnemyLaser1") || Active("EnemyLaser2") || Active("EnemyLaser3"));
         Assert.Equal(2, Count("sound alienLaser"));
-        Assert.Equal(1, Count("Alien(Clone) animator"));
+        Assert.Equal(1, Count("Alien(Clone) animator Attack"));
     }
 
     [Fact]
