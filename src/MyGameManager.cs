@@ -276,6 +276,7 @@ public class MyGameManager : MonoBehaviour
         transform.parent.GetComponent<AudioSource>().clip = clips[0];
         transform.parent.GetComponent<AudioSource>().Play();
         transform.parent.GetComponent<AudioSource>().loop = false;
+        isTimeRunnig = false;
         // Delay gives the win sound time to play before the result panel opens.
         Invoke("PostLevelUp", 3);
     }

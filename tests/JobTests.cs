@@ -60,6 +60,13 @@ public class JobTests : Play
         Assert.False(Active("LevelUpPanel"));
         Run("wait 3");
         Assert.True(Active("LevelUpPanel") && Active("Star1") && Active("Star2") && Active("Star3"));
+
+        Playing();
+        Run("wait 57.5");
+        KillAll();
+        Run("wait 3");
+        Assert.Equal(0, Count("sound fail"));
+        Assert.True(Active("LevelUpPanel") && Active("Star1") && !Active("Star2"));
     }
 
     [Fact]

@@ -10,8 +10,7 @@ public class RuleTests : Play
     [Fact]
     public void StarBandsFromTheShareOfTimeLeftAndNextRecordsThem()
     {
-        // Each finish is 3 s before the stars are counted; 60 s in all. Played worst first, since
-        // the best result is kept.
+        // 60 s in all. Played worst first, since the best result is kept.
         foreach (var (wait, stars) in new[] { ("30", 1), ("18", 2), ("5", 3) })
         {
             Playing();
